@@ -1,0 +1,166 @@
+using UnityEngine;
+using System;
+using GoogleMobileAds;
+using GoogleMobileAds.Api;
+
+namespace Ads
+{
+	public class AdsController
+	{
+		private static BannerView _bannerView;
+		private static bool bannerLoaded=false;
+
+		public const string PathResourcesConfigAds = "Ads";
+		private static ConfigAds _config;
+		private static float _timeLastShowInterstitial;
+
+
+		[RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
+		private static void Init()
+		{
+			_config = Resources.Load<ConfigAds>(PathResourcesConfigAds);
+			requestBanner();
+			_timeLastShowInterstitial = Time.realtimeSinceStartup;
+			RequestInterstitial();
+		}
+
+		#region Interstitial Banners
+
+		private static void requestBanner()
+		{
+			AdRequest request = new AdRequest.Builder().Build();
+
+			_bannerView = new BannerView(_config.BannerId, AdSize.Banner, _config.PositionBanner);
+			_bannerView.OnAdFailedToLoad+=_bannerView_OnAdFailedToLoad;
+
+			_bannerView.OnAdLoaded+=BannerViewOnOnAdLoaded;
+			_bannerView.LoadAd(request);
+			_bannerView.Hide();
+		}
+
+		private static void BannerViewOnOnAdLoaded(object sender, EventArgs eventArgs)
+		{
+			bannerLoaded = true;
+		}
+
+		private static void _bannerView_OnAdFailedToLoad(object sender, AdFailedToLoadEventArgs e)
+		{
+			bannerLoaded = false;
+		}
+
+		public static void ShowBanner()
+		{
+			int th = chengeDelayTime();
+			if(th>0){
+			GameObject per = GameObject.FindGameObjectWithTag("banner");
+			if(per!=null && interstitialBannerController.isOpen==false){
+				if (bannerLoaded) {
+					_bannerView.Show ();
+				} else {
+					ShowOurBanner ();
+					// если не загрузилась то запросим загрузку
+					requestBanner ();
+				}
+			}
+			}
+		}
+		public static void HideBanner()
+		{
+			_bannerView.Hide();
+
+			hideOurBanner ();
+		}
+
+		public static void TryShowInterstitial()
+		{
+			int delay = chengeDelayTime();
+
+			if(delay<=0)return;
+			float interval = Time.realtimeSinceStartup - _timeLastShowInterstitial;
+			if (interval < delay) return;
+
+			_timeLastShowInterstitial = Time.realtimeSinceStartup;
+
+			if (_interstitial.IsLoaded())
+			{
+				_interstitial.Show();
+			}
+			else
+			{
+				if (!_config.unityAds.ShowDefaultAd())
+				{
+					showOurInterstitial();
+				}
+			
+			}
+			RequestInterstitial();
+
+		}
+
+		#endregion
+
+		#region OurBanerts
+		static void hideOurBanner(){
+			GameObject per = GameObject.FindGameObjectWithTag("banner");
+			if(per!=null)per.GetComponent<bannerController>().show(false);
+		}
+		static void ShowOurBanner () {
+			GameObject oldb = null;
+			oldb = GameObject.FindGameObjectWithTag ("banner");
+
+			if (oldb != null){
+				oldb.GetComponent<bannerController> ().ini (MoreGames.MoreGamesController.ourBanner,MoreGames.MoreGamesController.ourBanerUrl);
+			}
+
+		}
+		static void hideOurInterstitial(){
+			GameObject per = GameObject.FindGameObjectWithTag("InterstitialBanner");
+			if(per!=null)
+            UnityEngine.Object.Destroy(per);
+
+		}
+		public static void showOurInterstitial () {
+			if(MoreGames.MoreGamesController.ourInterstitial!=null && string.IsNullOrEmpty(MoreGames.MoreGamesController.ourinterstitialUrl)==false){
+	           		UnityEngine.Object.Instantiate (_config.interstitialPrefab).ini(MoreGames.MoreGamesController.ourInterstitial,MoreGames.MoreGamesController.ourinterstitialUrl);
+			}
+			else {
+				MoreGames.MoreGamesController.reloadDinamic();
+			}
+		}
+		#endregion
+
+
+		static int chengeDelayTime(){
+			int delayBetweenInterstitial = _config._delayBetweenInterstitial;
+			if (!PlayerPrefs.HasKey (_config.firstRunData)) {
+				// никогда не запускали 
+				PlayerPrefs.SetString (_config.firstRunData, DateTime.Now.ToString ());
+			}
+			DateTime get = Convert.ToDateTime (PlayerPrefs.GetString (_config.firstRunData));
+			DateTime now = DateTime.Now;
+
+			TimeSpan dSub = (DateTime.Now - get);
+			if (dSub < new TimeSpan (_config.delayAdsFirst * TimeSpan.TicksPerSecond))
+			{
+				return -1;
+			}
+			else if(dSub < new TimeSpan (_config.delayOneDay * TimeSpan.TicksPerSecond)){
+				return delayBetweenInterstitial * 2;
+			}
+
+			// показывать часто
+			return delayBetweenInterstitial;
+		}
+
+		static void RequestInterstitial()
+		{
+            _interstitial = _interstitial ?? new InterstitialAd(_config.InterestitialId);
+            AdRequest request = new AdRequest.Builder().Build();
+			_interstitial.LoadAd (request);
+		}
+
+
+		static InterstitialAd _interstitial = null;
+	}
+
+}

@@ -1,0 +1,13 @@
+namespace Geo
+{
+    public enum Continent
+    {
+        Any=0,
+        Africa,
+        AustraliaAndOceania,
+        Asia,
+        Europe,
+        NorthAmerica,
+        SouthAmerica
+    }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Geo
+{
+	public class IconMechanics : MonoBehaviour
+	{
+		[SerializeField] private Sprite _findPair;
+		[SerializeField] private Sprite _findPairHidden;
+		[SerializeField] private MenuSelectionMechanics _menuSelectionMechanics;
+		[SerializeField] private Image _icon;
+
+		private void Start()
+		{
+			_icon.sprite = Geo.MechanicsExt.IsFindPair(GeoController.Mechanics) ? _findPair : _findPairHidden;
+			GetComponentInChildren<I2.Loc.Localize>().Term = Geo.MechanicsExt.ToTerm(GeoController.Mechanics);
+			GetComponent<Button>().onClick.AddListener(OnClick);
+		}
+
+		private void OnClick()
+		{
+			_menuSelectionMechanics.ShowSwitch();
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Geo
+{
+    public class Loading : MonoBehaviour
+    {
+        private void Start()
+        {
+            Scene.StartLoading();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Geo
+{
+    public enum Mechanics
+    {
+        FindPair = 0,
+        FindPairHidden
+    }
+}

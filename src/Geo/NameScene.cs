@@ -1,0 +1,12 @@
+namespace Geo
+{
+    public enum NameScene
+    {
+        Main =0,
+        Topic,
+        Zone,
+        Level,
+        Shop,
+        Settings 
+    }
+}

@@ -1,0 +1,8 @@
+namespace Geo
+{
+    public struct Size
+    {
+        public int X;
+        public int Y;
+    }
+}

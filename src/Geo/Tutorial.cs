@@ -1,0 +1,13 @@
+namespace Geo
+{
+    public enum Tutorial
+    {
+        TouchTopic=0,
+        TouchSelectTopic,
+        TopicWorld,
+        ZonesOpenOneAfterAnother,
+        LevelNameCapital,
+        LevelNameFlag,
+        LevelCapitalFlag
+    }
+}

@@ -1,0 +1,13 @@
+namespace Geo
+{
+    public enum TypeProduct
+    {
+        All = 0,
+        Africa,
+        Asia,
+        AmericaAustraliaAndOceania,
+        Europe,
+        World,
+        States
+    }
+}

@@ -1,0 +1,13 @@
+namespace Geo
+{
+    public enum TypeTopic
+    {
+        AmericaAustraliaAndOceania = 0,
+        Europe,
+        Asia,
+        Africa,
+        World,
+        States,
+        All
+    }
+}

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+
+
+namespace GoogleMobileAds.Common
+{
+    public interface ICustomNativeTemplateClient
+    {
+        string GetTemplateId();
+
+        byte[] GetImageByteArray(string key);
+
+        List<string> GetAvailableAssetNames();
+
+        string GetText(string key);
+
+        void PerformClick(string assetName);
+
+        // Records an impression for the CustomNativeTemplateAd.
+        void RecordImpression();
+    }
+}

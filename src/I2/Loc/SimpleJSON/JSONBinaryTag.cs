@@ -1,0 +1,17 @@
+using System;
+using System.Runtime.CompilerServices;
+
+
+namespace I2.Loc.SimpleJSON
+{
+	public enum JSONBinaryTag
+	{
+		Array		= 1,
+		Class		= 2,
+		Value		= 3,
+		IntValue	= 4,
+		DoubleValue	= 5,
+		BoolValue	= 6,
+		FloatValue	= 7,
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using GoogleMobileAds.Api;
+using UnityEngine.UI;
+
+public class ourBannersController : MonoBehaviour
+{
+}
