@@ -19,6 +19,7 @@ namespace Ads
 		private static void Init()
 		{
 			_config = Resources.Load<ConfigAds>(PathResourcesConfigAds);
+			_config.unityAds.ini();
 			requestBanner();
 			_timeLastShowInterstitial = Time.realtimeSinceStartup;
 			RequestInterstitial();

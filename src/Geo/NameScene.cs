@@ -7,6 +7,7 @@ namespace Geo
         Zone,
         Level,
         Shop,
-        Settings 
+        Settings,
+        Logo
     }
 }

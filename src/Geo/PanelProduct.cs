@@ -1,7 +1,7 @@
 using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
-using Geo.Purchasing;
+using Purchasing;
 
 namespace Geo
 {

@@ -1,8 +1,8 @@
 using UnityEngine;
 using I2.Loc;
-using Geo.Analytics;
-using Geo.Ads;
-using Geo.Purchasing;
+using Analytics;
+using Ads;
+using Purchasing;
 
 namespace Geo
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Geo.Analytics;
+using Analytics;
 
 namespace Geo
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Geo.Analytics;
+using Analytics;
 
 namespace Geo
 {
@@ -51,8 +51,8 @@ namespace Geo
 
             if( !GeoController.IsAnyPurchased )
             {
-                Geo.Ads.AdsController.ShowBanner();
-                Geo.Ads.AdsController.TryShowInterstitial();
+                Ads.AdsController.ShowBanner();
+                Ads.AdsController.TryShowInterstitial();
             }
 
             AnalyticsController.LogScreen( NameScene.Topic.ToString() );

@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using Geo.Analytics;
+using Analytics;
 
 namespace Geo
 {

@@ -10,11 +10,6 @@ using UnityEngine.SceneManagement;
 namespace I2.Loc
 {
 	#region Interfaces
-	public interface ILocalizationParamsManager
-	{
-		string GetParameterValue( string Param );
-	}
-
 	public interface IResourceManager_Bundles
 	{
 		T LoadFromBundle< T >( string path ) where T : UnityEngine.Object;
