@@ -69,6 +69,17 @@ namespace Geo.Tests
         protected static string Text(string name, int n = 1) { return Active(name)[n - 1].GetComponentInChildren<Text>().text; }
         protected static string Scene { get { return UnityEngine.SceneManagement.SceneManager.ActiveScene; } }
 
+        /// <summary>Saved progress, as winning those levels would leave it.</summary>
+        protected static void Progress(TypeTopic topic, Mechanics mechanics, int zone, int levels, int stars)
+        {
+            GeoController.Topic = topic;
+            GeoController.Mechanics = mechanics;
+            GeoController.Zone = zone;
+            for (GeoController.Level = 0; GeoController.Level < levels; GeoController.Level++) GeoController.Stars = stars;
+        }
+
+        protected static string Sprite(string name, int n = 1) { return Active(name)[n - 1].GetComponent<UnityEngine.UI.Image>().sprite?.name; }
+
         /// <summary>From the Main screen into a topic's Topic screen in a mechanics.</summary>
         protected static void OpenTopic(TypeTopic topic, string mechanics = "FindPair")
         {

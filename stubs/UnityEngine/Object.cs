@@ -10,7 +10,7 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
-        public string name { get; set; }
+        public virtual string name { get; set; }
 
         public static bool operator ==(Object a, Object b)
         {
@@ -108,7 +108,6 @@ namespace UnityEngine
         {
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
-            c.name = name;
             components.Add(c);
             Engine.Refresh(this);
             return c;
@@ -140,6 +139,7 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
+        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public Transform transform { get { return gameObject.transform; } }
         public string tag { get { return gameObject.tag; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
