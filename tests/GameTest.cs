@@ -80,6 +80,31 @@ namespace Geo.Tests
 
         protected static string Sprite(string name, int n = 1) { return Active(name)[n - 1].GetComponent<UnityEngine.UI.Image>().sprite?.name; }
 
+        protected static Card[] Cards() { return Engine.Live().Where(g => g.name == "Card(Clone)").Select(g => g.GetComponent<Card>()).ToArray(); }
+        protected static void TapCard(Card card) { Tap("Card(Clone)", Array.IndexOf(Cards(), card) + 1); }
+
+        /// <summary>Plays the level to its ending: each open card with its pair, and the tutorial's panel when it shows.</summary>
+        protected static void WinLevel()
+        {
+            while (Active("Ending").Length == 0)
+            {
+                var first = Cards().FirstOrDefault(c => !c.Lock);
+                if (Active("OkFindNext").Length > 0) Tap("OkFindNext");
+                else if (first == null) Engine.Wait(0.2f);
+                else
+                {
+                    TapCard(first);
+                    TapCard(Cards().First(c => c != first && c.Answer == first.Answer && !c.Lock));
+                    Engine.Wait(0.4f);
+                }
+            }
+        }
+
+        protected static void SkipLevelTutorials()
+        {
+            foreach (var t in new[] { Tutorial.LevelNameCapital, Tutorial.LevelNameFlag, Tutorial.LevelCapitalFlag }) TutorialController.Complete(t);
+        }
+
         /// <summary>From the Main screen into a topic's Topic screen in a mechanics.</summary>
         protected static void OpenTopic(TypeTopic topic, string mechanics = "FindPair")
         {
