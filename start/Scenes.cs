@@ -243,6 +243,7 @@ namespace Start
             list.AddComponent<LocalizeDropdown>()._Terms.AddRange(new[] { "LabelEnglish", "LabelRussian" });
             Button("Mute", canvas, null).Clicking().gameObject.AddComponent<ButtonMuteSound>().Set("_spriteOn", Art("SoundOn"), "_spriteOff", Art("SoundOff"));
             Button("Rate", canvas, null, "ButtonRate").Clicking().gameObject.AddComponent<ButtonRate>();
+            Text("Version", canvas, "TextVersion").gameObject.AddComponent<LocalizationParamsManager>().SetParameterValue("VERSION", "1.0", false);
         }
 
         private static GameObject Card()

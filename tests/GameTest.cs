@@ -42,6 +42,7 @@ namespace Geo.Tests
         private static void Run(string type, string scenario, string data)
         {
             var console = Console.Out;
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
             Output = new StringWriter();
             Console.SetOut(Output);
             Application.persistentDataPath = data;
@@ -52,7 +53,11 @@ namespace Geo.Tests
                 var log = Output.ToString();
                 throw new XunitException(e.InnerException + "\n--- the game printed ---\n" + log.Substring(Math.Max(0, log.Length - 4000)));
             }
-            finally { Console.SetOut(console); }
+            finally
+            {
+                Console.SetOut(console);
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
             Assert.Empty(Engine.Errors);
         }
 
@@ -98,6 +103,15 @@ namespace Geo.Tests
                     Engine.Wait(0.4f);
                 }
             }
+        }
+
+        /// <summary>From the Zone screen: plays the level to its ending and takes OK.</summary>
+        protected static void WinLevel(int level)
+        {
+            Engine.Wait(1.5f);
+            Tap("Level" + level);
+            WinLevel();
+            Tap("Ok");
         }
 
         protected static void SkipLevelTutorials()

@@ -135,9 +135,9 @@ namespace Ads
 			int delayBetweenInterstitial = _config._delayBetweenInterstitial;
 			if (!PlayerPrefs.HasKey (_config.firstRunData)) {
 				// никогда не запускали 
-				PlayerPrefs.SetString (_config.firstRunData, DateTime.Now.ToString ());
+				PlayerPrefs.SetString (_config.firstRunData, DateTime.Now.ToString (System.Globalization.CultureInfo.InvariantCulture));
 			}
-			DateTime get = Convert.ToDateTime (PlayerPrefs.GetString (_config.firstRunData));
+			DateTime get = Convert.ToDateTime (PlayerPrefs.GetString (_config.firstRunData), System.Globalization.CultureInfo.InvariantCulture);
 			DateTime now = DateTime.Now;
 
 			TimeSpan dSub = (DateTime.Now - get);

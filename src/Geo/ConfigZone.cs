@@ -23,10 +23,10 @@ namespace Geo
         public bool IsAnimationUnlock;
 
         /// <summary>Показана анимация/бабл открытия новой зоны развития по матчингу первый раз (первое поле - true, если в этой зоне развития уже открыта анимация)</summary>
-        private bool[] IsShowedUnlockFindPair = new bool[2];
+        [SerializeField] private bool[] IsShowedUnlockFindPair = new bool[2];
 
         /// <summary>Признак, что анимация/бабл открытия новой зоны развития типа Hidden показана 1-й раз (первое поле - true, если в этой зоне развития уже открыта анимация)</summary>
-        private bool[] IsShowedUnlockFindPairHidden = new bool[2];
+        [SerializeField] private bool[] IsShowedUnlockFindPairHidden = new bool[2];
 
         /// <summary>Зона является платной</summary>
         public bool IsPremium;
