@@ -77,6 +77,7 @@ namespace Start
                 animator != null && animator.Bools.Any(b => b.Value) || animator?.Triggers.Count > 0
                     ? "{" + string.Join(", ", animator.Bools.Where(b => b.Value).Select(b => b.Key).Concat(animator.Triggers)) + "}" : null,
                 go.GetComponent<bannerController>()?.isShow() == true ? "(own banner shown)" : null,
+                go.GetComponent<Card>()?.Lock == true ? "(locked)" : null,
                 music?.isPlaying == true ? $"music [{music.clip.name}]" + (AudioListener.pause ? " (paused)" : "") : null,
             }.Where(p => p != null).ToList();
             if (parts.Count > 0 || go.GetComponent<IPointerClickHandler>() != null)
