@@ -15,9 +15,7 @@ namespace Geo.Tests
         {
             PlayerPrefs.SetString("firstStartData", DateTime.Now.AddHours(-hours).ToString(CultureInfo.InvariantCulture));
             StartGame();
-            for (var i = 0; i < 500 && !MoreGamesController.IsLoaded; i++) { System.Threading.Thread.Sleep(20); Engine.Wait(0.1f); }
             Assert.True(MoreGamesController.IsLoaded);
-            Engine.Wait(0.1f);
         }
 
         private static bool BannerShown { get { return Find<bannerController>().isShow(); } }

@@ -1,4 +1,5 @@
 // Web stand-in for the engine's WWW: a real HTTP GET; the setting Redirect sends every request to a server on this machine instead.
+// A coroutine waiting on it blocks its frame until the answer comes, so simulated runs repeat.
 using System;
 using System.Net.Http;
 
@@ -18,7 +19,7 @@ namespace UnityEngine
         }
 
         public bool isDone { get { return _request.IsCompleted; } }
-        public override bool keepWaiting { get { return !isDone; } }
+        public override bool keepWaiting { get { return !((IAsyncResult)_request).AsyncWaitHandle.WaitOne(Client.Timeout); } }
         public string text { get { return _request.IsCompletedSuccessfully ? _request.Result : ""; } }
         public string error { get { return _request.IsFaulted ? _request.Exception.GetBaseException().Message : null; } }
     }
