@@ -83,6 +83,7 @@ namespace Geo.Tests
             Assert.Contains("Asia", Text("Text"));
             Tap("Close");
             Assert.Equal("Main", Scene);
+            Assert.DoesNotContain("Android:", Output.ToString());
             OpenTopic(TypeTopic.Asia, "FindPairHidden");
             Assert.Empty(Active("MenuShare"));
         }
