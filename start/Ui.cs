@@ -34,8 +34,6 @@ namespace Start
             return type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) ?? Field(type.BaseType, name);
         }
 
-        public static T Add<T>(this GameObject go) where T : Component { return go.GetComponent<T>() ?? go.AddComponent<T>(); }
-
         public static Text Text(string name, GameObject parent, string term = null, bool active = true)
         {
             var go = Obj(name, parent, active);

@@ -171,7 +171,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopAllCoroutines() { coroutines.Clear(); }
     }
 
     public class Transform : Component, IEnumerable
@@ -180,8 +179,6 @@ namespace UnityEngine
         public Transform parent { get; private set; }
         public Vector3 position, localScale = Vector3.one;
         public Transform root { get { return parent == null ? this : parent.root; } }
-        public int childCount { get { return _children.Count; } }
-        public Transform GetChild(int index) { return _children[index]; }
         public IEnumerator GetEnumerator() { return _children.ToList().GetEnumerator(); }
 
         public void SetParent(Transform value, bool worldPositionStays = true)
