@@ -48,13 +48,13 @@ namespace UnityEngine
             if (m != null) Run(() => m.Invoke(c, null));
         }
 
-        internal static void Refresh(GameObject go, Component removing = null)
+        internal static void Refresh(GameObject go)
         {
             if (Defer > 0 || go == null) return;
             foreach (var g in Tree(go).ToList())
                 foreach (var b in g.components.OfType<MonoBehaviour>().ToList())
                 {
-                    var live = b != removing && g.activeInHierarchy;
+                    var live = g.activeInHierarchy;
                     if (live && !b.awoken) { b.awoken = true; Send(b, "Awake"); }
                     var on = live && b.enabled;
                     if (on == b.on) continue;
@@ -143,17 +143,18 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += FrameTime;
             Time.frameCount++;
-            var behaviours = Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+            var objects = Live();
+            var behaviours = objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
             foreach (var b in behaviours.Where(b => b.on && !b.started).ToList()) { b.started = true; Send(b, "Start"); }
             foreach (var b in behaviours) if (b.on && b.started) Send(b, "Update");
             foreach (var b in behaviours)
                 foreach (var c in b.coroutines.ToList())
                     if (b.coroutines.Contains(c) && c.Ready) c.Advance();
-            foreach (var s in Live().SelectMany(g => g.components.OfType<AudioSource>())) s.Tick();
+            foreach (var s in objects.SelectMany(g => g.components.OfType<AudioSource>())) s.Tick();
             SceneManager.LoadPending();
         }
 
-        /// <summary>Runs frames for the given seconds of real time.</summary>
+        /// <summary>Runs frames for the given seconds of unscaled time.</summary>
         public static void Wait(float seconds)
         {
             for (var end = Time.realtimeSinceStartup + seconds - FrameTime / 2; Time.realtimeSinceStartup < end;) Step();

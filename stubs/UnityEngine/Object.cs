@@ -57,7 +57,6 @@ namespace UnityEngine
         public static void Destroy(Object obj)
         {
             if (obj is GameObject go) Engine.DestroyTree(go);
-            else if (obj is Component c && obj == c) { Engine.Refresh(c.gameObject, c); c.gameObject.components.Remove(c); c.destroyed = true; }
         }
 
         public static void DontDestroyOnLoad(Object target)
