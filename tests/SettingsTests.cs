@@ -23,6 +23,7 @@ namespace Geo.Tests
             Tap("RestorePurchases");
             Assert.DoesNotContain("Billing: restore", Output.ToString());
             Tap("ButtonShop");
+            Tap("ButtonShop");
             Assert.Contains("Billing: purchase All not paid", Output.ToString());
             var sounds = Find<AudioSource>().OneShots;
             sounds.Clear();
@@ -40,6 +41,9 @@ namespace Geo.Tests
             Assert.Equal("Main", Scene);
             Assert.Equal("Европа", Text("TopicEurope"));
             Assert.Equal("ru", CultureInfo.CurrentCulture.Name);
+            UnityEngine.Purchasing.Store.Paid = true;
+            Tap("ButtonShop");
+            Assert.Empty(Active("ButtonShop"));
         }
 
         [Fact]

@@ -46,6 +46,8 @@ namespace Geo.Tests
             AudioListener.pause = true;
             Engine.Wait(30);
             Assert.Equal("Sounds/Level1", source.clip.name);
+            AudioController.PlayListMusic(null);
+            Assert.Null(source.clip);
         }
 
         [Fact]

@@ -23,7 +23,7 @@ namespace Geo
 
 		public static void PlayListMusic(ListMusicConfig data)
 		{
-			if (data.Equals(_current)) return;
+			if (data != null && data.Equals(_current)) return;
 			if (data == null)
 			{
 				_current = null;

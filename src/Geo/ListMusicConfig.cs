@@ -33,7 +33,7 @@ namespace Geo
 
 		public bool Equals(ListMusicConfig other)
 		{
-			return other != null && !Array.Exists(_audioClips, c => !Array.Exists(other._audioClips, c1 => c1 == c)) && _countRepeatedBeforeNext == other._countRepeatedBeforeNext;
+			return other != null && other._audioClips.Length == _audioClips.Length && !Array.Exists(_audioClips, c => !Array.Exists(other._audioClips, c1 => c1 == c)) && _countRepeatedBeforeNext == other._countRepeatedBeforeNext;
 		}
 	}
 }

@@ -17,6 +17,7 @@ namespace Geo
 
         public void OnClickShop()
         {
+            PurchasingController.EventPurchaseDone -= OnPurchaseDone;
             PurchasingController.EventPurchaseDone += OnPurchaseDone;
             PurchasingController.InitiatePurchase( TypeProduct.All.ToString() );
         }

@@ -87,6 +87,7 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            if (destroyed) throw new MissingReferenceException("The GameObject " + name + " has been destroyed but is still accessed.");
             if (activeSelf == value) return;
             activeSelf = value;
             Engine.Refresh(this);
@@ -222,6 +223,8 @@ namespace UnityEngine
         public readonly RuntimeInitializeLoadType loadType;
         public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType = RuntimeInitializeLoadType.AfterSceneLoad) { this.loadType = loadType; }
     }
+
+    public class MissingReferenceException : Exception { public MissingReferenceException(string message) : base(message) { } }
 
     public enum RuntimeInitializeLoadType { AfterSceneLoad, BeforeSceneLoad }
     public class SerializeField : Attribute { }
