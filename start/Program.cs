@@ -31,6 +31,7 @@ namespace Start
             for (var i = 0; i + 1 < args.Length; i += 2)
                 if (args[i] == "--data") Application.persistentDataPath = args[i + 1];
                 else if (args[i] == "--language") Application.systemLanguage = Enum.Parse<SystemLanguage>(args[i + 1]);
+                else if (args[i] == "--platform") Application.platform = Enum.Parse<RuntimePlatform>(args[i + 1]);
             Boot();
             for (string line; (line = Console.ReadLine()) != null;)
             {

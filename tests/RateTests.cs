@@ -43,6 +43,35 @@ namespace Geo.Tests
         }
 
         [Fact]
+        public void LevelsCountAcrossARestartAndAnIPhoneRatesInTheAppStore()
+        {
+            var data = NewData();
+            Play(nameof(WinOne), data);
+            Play(nameof(WinTwoOnAnIPhone), data);
+        }
+
+        private static void WinOne()
+        {
+            StartGame();
+            SkipLevelTutorials();
+            OpenTopic(TypeTopic.Europe);
+            Tap("Zone1");
+            WinLevel(1);
+            Assert.Equal("Zone", Scene);
+        }
+
+        private static void WinTwoOnAnIPhone()
+        {
+            Application.platform = RuntimePlatform.IPhonePlayer;
+            StartGame();
+            OpenTopic(TypeTopic.Europe);
+            Tap("Zone1");
+            WinLevel(2);
+            Tap("Rate");
+            Assert.Contains("OpenURL itms-apps://itunes.apple.com/app/id0000000000?action=write-review", Output.ToString());
+        }
+
+        [Fact]
         public void RateOpensTheStoreAndStopsAsking() { Play(nameof(RateNow)); }
 
         private static void RateNow()

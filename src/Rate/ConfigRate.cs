@@ -10,6 +10,6 @@ namespace Rate
         [SerializeField] private string _androidGameLink;
         [SerializeField] private string _iOSGameLink;
 
-        public string GameLink { get { return _androidGameLink; } }
+        public string GameLink { get { return Application.platform == RuntimePlatform.IPhonePlayer ? _iOSGameLink : _androidGameLink; } }
     }
 }

@@ -15,7 +15,7 @@ namespace Rate
 
         [SerializeField] private Type _type;
         [SerializeField] private int _goal;
-        private int _value;
+        [SerializeField] private int _value;
 
 
         public void Reset()

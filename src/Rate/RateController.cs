@@ -58,6 +58,7 @@ namespace Rate
         public static void CompletedLevel()
         {
             _data.Condition.CompletedLevel();
+            PlayerPrefs.SetString(PathResourcesConfig, JsonUtility.ToJson(_data));
         }
 
         public static bool IsNeedRate { get { return !_data.IsRate && _data.Condition.IsDone(); } }

@@ -75,7 +75,8 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        /// <summary>A setting: the device's platform.</summary>
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static string identifier { get; set; } = "com.example.geography";
 
         /// <summary>A setting: the device's language, by default that of the culture.</summary>
