@@ -90,7 +90,7 @@ public class bannerController : MonoBehaviour
                 GUI.DrawTexture(rect, texture);
                 if (GUI.Button(rect, string.Empty, string.Empty))
                 {
-                    Application.OpenURL(url);
+                    click();
                 }
             }
         }

@@ -19,7 +19,7 @@ public class unityAds
 
     public void ini()
     {
-        Advertisement.Initialize(androidId, true);
+        Advertisement.Initialize(Application.platform == RuntimePlatform.IPhonePlayer ? IOSId : androidId, Debug.isDebugBuild);
     }
 
 

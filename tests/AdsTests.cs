@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using MoreGames;
 using UnityEngine;
 using UnityEngine.UI;
@@ -61,6 +62,20 @@ namespace Geo.Tests
             Assert.Empty(Active("InterstitialBanner(Clone)"));
             Tap("Level1");
             Assert.True(BannerShown);
+            var log = Output.ToString();
+            Assert.Equal(Regex.Matches(log, "new banner view").Count - 1, Regex.Matches(log, "banner view destroyed").Count);
+        }
+
+        [Fact]
+        public void OnAnIPhoneTheAdsTakeTheirIOSIds() { Play(nameof(IPhone)); }
+
+        private static void IPhone()
+        {
+            Application.platform = RuntimePlatform.IPhonePlayer;
+            StartedHoursAgo(2);
+            OpenTopic(TypeTopic.Europe);
+            Assert.Contains("Unity Ads: initialize unity-ads-ios\n", Output.ToString());
+            Assert.Contains("Google Mobile Ads: new banner view banner-ios\n", Output.ToString());
         }
 
         [Fact]

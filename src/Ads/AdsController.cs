@@ -31,6 +31,7 @@ namespace Ads
 		{
 			AdRequest request = new AdRequest.Builder().Build();
 
+			_bannerView?.Destroy();
 			_bannerView = new BannerView(_config.BannerId, AdSize.Banner, _config.PositionBanner);
 			_bannerView.OnAdFailedToLoad+=_bannerView_OnAdFailedToLoad;
 

@@ -14,12 +14,12 @@ namespace Ads
 
         public string InterestitialId {
 			get {
-				return InterestitialAndroidId;
+				return Application.platform == RuntimePlatform.IPhonePlayer ? InterestitialIOSId : InterestitialAndroidId;
 			}
 		}
         public string BannerId {
 			get {
-				return BannerAndroidId;
+				return Application.platform == RuntimePlatform.IPhonePlayer ? BannerIOSId : BannerAndroidId;
 			}
 		}
 	    public AdPosition PositionBanner;

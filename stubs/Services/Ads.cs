@@ -12,7 +12,7 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public static void Initialize(string gameId, bool testMode) { Debug.Log("Unity Ads: initialize " + gameId); }
+        public static void Initialize(string gameId, bool testMode) { Debug.Log("Unity Ads: initialize " + gameId + (testMode ? " in test mode" : "")); }
         public static bool IsReady() { return false; }
         public static void Show(ShowOptions options) { options.resultCallback?.Invoke(ShowResult.Failed); }
     }
@@ -44,10 +44,11 @@ namespace GoogleMobileAds.Api
     {
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { UnityEngine.Debug.Log("Google Mobile Ads: new banner view " + adUnitId); }
         public void LoadAd(AdRequest request) { OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill: offline" }); }
         public void Show() { }
         public void Hide() { }
+        public void Destroy() { UnityEngine.Debug.Log("Google Mobile Ads: banner view destroyed"); }
     }
 
     public class InterstitialAd

@@ -66,6 +66,8 @@ namespace UnityEngine
 
     public static class Debug
     {
+        /// <summary>The game runs as a release build.</summary>
+        public static bool isDebugBuild { get { return false; } }
         public static void Log(object message) { Console.WriteLine(message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
     }
