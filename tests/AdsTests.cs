@@ -127,6 +127,7 @@ namespace Geo.Tests
             Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
             Assert.Contains("Android: android.content.Intent.putExtra(\"android.content.Intent.EXTRA_TEXT\", \"I have completed zone 1 of Europe!\nhttps://play.google.com/store/apps/details?id=com.example.geography\")", Output.ToString());
             Assert.Contains("Android: com.unity3d.player.UnityPlayer.currentActivity.startActivity(android.content.Intent.createChooser())", Output.ToString());
+            Assert.Single(Regex.Matches(Output.ToString(), "startActivity"));
             Assert.Contains("Analytics: event Completed zone | Mechanics: FindPair Topic: Europe | Shared : True", Output.ToString());
             Assert.Equal("Topic", Scene);
         }

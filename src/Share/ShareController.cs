@@ -39,7 +39,6 @@ namespace Share
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), text + "\n" + _config.Url);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), subject);
             intentObject.Call<AndroidJavaObject>("setType", "image/*");
-            currentActivity.Call("startActivity", intentObject);
             var chooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, subject);
             currentActivity.Call("startActivity", chooser);
         }
