@@ -57,7 +57,7 @@ namespace MoreGames
 			if (string.IsNullOrEmpty(www.text) || www.text == "no") yield break;
 
 
-			var doc = new UnityEditor.iOS.Xcode.PlistDocument();
+			var doc = new PlistDocument();
 			doc.ReadFromString(www.text);
 
             if (doc.root.values.ContainsKey("ImageInterstitialFrequency"))

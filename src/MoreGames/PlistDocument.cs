@@ -1,10 +1,10 @@
-// Stand-in for the editor's property list reader (UnityEditor.iOS.Xcode), over the plist-cil package.
+// The property list reader that the game runs with, over the plist-cil package: the editor's reader is not in a build.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Claunia.PropertyList;
 
-namespace UnityEditor.iOS.Xcode
+namespace MoreGames
 {
     public class PlistElement
     {
