@@ -10,12 +10,7 @@ namespace Geo.Tests
 
         private static void Rate()
         {
-            StartGame();
-            SkipLevelTutorials();
-            OpenTopic(TypeTopic.Europe);
-            Tap("Zone1");
-            WinLevel(1);
-            Assert.Equal("Zone", Scene);
+            WinOne();
             Engine.Wait(1.5f);
             Tap("Level2");
             WinLevel();
