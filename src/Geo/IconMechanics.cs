@@ -12,8 +12,8 @@ namespace Geo
 
 		private void Start()
 		{
-			_icon.sprite = Geo.MechanicsExt.IsFindPair(GeoController.Mechanics) ? _findPair : _findPairHidden;
-			GetComponentInChildren<I2.Loc.Localize>().Term = Geo.MechanicsExt.ToTerm(GeoController.Mechanics);
+			_icon.sprite = GeoController.Mechanics.IsFindPair() ? _findPair : _findPairHidden;
+			GetComponentInChildren<I2.Loc.Localize>().Term = GeoController.Mechanics.ToTerm();
 			GetComponent<Button>().onClick.AddListener(OnClick);
 		}
 

@@ -7,7 +7,7 @@ namespace Geo
 	{
 		private void Start()
 		{
-			GetComponent<I2.Loc.Localize>().Term = Geo.TypeTopicExt.ToTerm(GeoController.Topic);
+			GetComponent<I2.Loc.Localize>().Term = GeoController.Topic.ToTerm();
 		}
 	}
 }

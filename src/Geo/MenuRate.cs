@@ -21,7 +21,7 @@ namespace Geo
 		{
 			_onHide = OnHide;
 			gameObject.SetActive(true);
-			Geo.AudioController.PlaySound(_soundShow);
+			AudioController.PlaySound(_soundShow);
 		}
 
 		public void OnClickRate()

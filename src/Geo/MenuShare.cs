@@ -20,7 +20,7 @@ namespace Geo
 			_share = share;
 			gameObject.SetActive(true);
 			_onClose = onColse ?? new Action<bool>(a => { });
-			Geo.AudioController.PlaySound(_soundShow);
+			AudioController.PlaySound(_soundShow);
 		}
 
 		public void OnClickShare()

@@ -89,7 +89,7 @@ namespace Geo
             }
 
             ButtonLevel.EventClickDisable += OnClickDisabledLevel;
-            Geo.Lock.EventClick += OnClick;
+            Lock.EventClick += OnClick;
 
             _scrollRect.horizontalNormalizedPosition = Scene.Previous == NameScene.Level
                                                         ? _levels[GeoController.ConfigCurrentZone.GetFirstNotCompletedLevel(GeoController.Mechanics)].NormalPositionX
@@ -125,7 +125,7 @@ namespace Geo
         private void OnDestroy()
         {
             ButtonLevel.EventClickDisable -= OnClickDisabledLevel;
-            Geo.Lock.EventClick -= OnClick;
+            Lock.EventClick -= OnClick;
 
             GeoController.ConfigCurrentZone.SetCurrentPosition( GeoController.Mechanics, _scrollRect.horizontalNormalizedPosition );
         }
