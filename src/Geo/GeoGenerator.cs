@@ -174,21 +174,21 @@ namespace Geo
 			switch (GeoController.Zone)
 			{
 				case 0:
-					return Random.Range(0, Mathf.CeilToInt((float)count * 0.27f));
+					return Random.Range(0, Mathf.CeilToInt(count * 0.27f));
 				case 1:
-					return Random.Range(Mathf.FloorToInt((float)count * 0.2f), Mathf.CeilToInt((float)count * 0.47f));
+					return Random.Range(Mathf.FloorToInt(count * 0.2f), Mathf.CeilToInt(count * 0.47f));
 				case 2:
-					return Random.Range(Mathf.FloorToInt((float)count * 0.4f), Mathf.CeilToInt((float)count * 0.67f));
+					return Random.Range(Mathf.FloorToInt(count * 0.4f), Mathf.CeilToInt(count * 0.67f));
 				case 3:
-					return Random.Range(Mathf.FloorToInt((float)count * 0.6f), Mathf.CeilToInt((float)count * 0.87f));
+					return Random.Range(Mathf.FloorToInt(count * 0.6f), Mathf.CeilToInt(count * 0.87f));
 				case 4:
-					return Random.Range(Mathf.FloorToInt((float)count * 0.8f), Mathf.CeilToInt((float)count * 1.07f)) % count;
+					return Random.Range(Mathf.FloorToInt(count * 0.8f), Mathf.CeilToInt(count * 1.07f)) % count;
 				case 5:
-					return Random.Range(0, Mathf.CeilToInt((float)count * 0.4f));
+					return Random.Range(0, Mathf.CeilToInt(count * 0.4f));
 				case 6:
-					return Random.Range(0, Mathf.CeilToInt((float)count * 0.6f));
+					return Random.Range(0, Mathf.CeilToInt(count * 0.6f));
 				case 7:
-					return Random.Range(0, Mathf.CeilToInt((float)count * 0.8f));
+					return Random.Range(0, Mathf.CeilToInt(count * 0.8f));
 				case 8:
 					return Random.Range(0, count);
 				default:
