@@ -52,10 +52,10 @@ namespace Ads
 
 		public static void ShowBanner()
 		{
-			int th = chengeDelayTime();
-			if(th>0){
-			GameObject per = GameObject.FindGameObjectWithTag("banner");
-			if(per!=null && interstitialBannerController.isOpen==false){
+			int delay = GetDelayTime();
+			if(delay>0){
+			GameObject banner = GameObject.FindGameObjectWithTag("banner");
+			if(banner!=null && interstitialBannerController.isOpen==false){
 				if (bannerLoaded) {
 					_bannerView.Show ();
 				} else {
@@ -75,7 +75,7 @@ namespace Ads
 
 		public static void TryShowInterstitial()
 		{
-			int delay = chengeDelayTime();
+			int delay = GetDelayTime();
 
 			if(delay<=0)return;
 			float interval = Time.realtimeSinceStartup - _timeLastShowInterstitial;
@@ -103,22 +103,21 @@ namespace Ads
 
 		#region OurBanerts
 		static void hideOurBanner(){
-			GameObject per = GameObject.FindGameObjectWithTag("banner");
-			if(per!=null)per.GetComponent<bannerController>().show(false);
+			GameObject banner = GameObject.FindGameObjectWithTag("banner");
+			if(banner!=null)banner.GetComponent<bannerController>().show(false);
 		}
 		static void ShowOurBanner () {
-			GameObject oldb = null;
-			oldb = GameObject.FindGameObjectWithTag ("banner");
+			GameObject banner = GameObject.FindGameObjectWithTag ("banner");
 
-			if (oldb != null){
-				oldb.GetComponent<bannerController> ().ini (MoreGames.MoreGamesController.ourBanner,MoreGames.MoreGamesController.ourBanerUrl);
+			if (banner != null){
+				banner.GetComponent<bannerController> ().ini (MoreGames.MoreGamesController.ourBanner,MoreGames.MoreGamesController.ourBanerUrl);
 			}
 
 		}
 		static void hideOurInterstitial(){
-			GameObject per = GameObject.FindGameObjectWithTag("InterstitialBanner");
-			if(per!=null)
-            UnityEngine.Object.Destroy(per);
+			GameObject interstitial = GameObject.FindGameObjectWithTag("InterstitialBanner");
+			if(interstitial!=null)
+            UnityEngine.Object.Destroy(interstitial);
 
 		}
 		public static void showOurInterstitial () {
@@ -132,21 +131,20 @@ namespace Ads
 		#endregion
 
 
-		static int chengeDelayTime(){
+		static int GetDelayTime(){
 			int delayBetweenInterstitial = _config._delayBetweenInterstitial;
 			if (!PlayerPrefs.HasKey (_config.firstRunData)) {
 				// никогда не запускали 
 				PlayerPrefs.SetString (_config.firstRunData, DateTime.Now.ToString (System.Globalization.CultureInfo.InvariantCulture));
 			}
-			DateTime get = Convert.ToDateTime (PlayerPrefs.GetString (_config.firstRunData), System.Globalization.CultureInfo.InvariantCulture);
-			DateTime now = DateTime.Now;
+			DateTime firstRun = Convert.ToDateTime (PlayerPrefs.GetString (_config.firstRunData), System.Globalization.CultureInfo.InvariantCulture);
 
-			TimeSpan dSub = (DateTime.Now - get);
-			if (dSub < new TimeSpan (_config.delayAdsFirst * TimeSpan.TicksPerSecond))
+			TimeSpan sinceFirstRun = DateTime.Now - firstRun;
+			if (sinceFirstRun < new TimeSpan (_config.delayAdsFirst * TimeSpan.TicksPerSecond))
 			{
 				return -1;
 			}
-			else if(dSub < new TimeSpan (_config.delayOneDay * TimeSpan.TicksPerSecond)){
+			else if(sinceFirstRun < new TimeSpan (_config.delayOneDay * TimeSpan.TicksPerSecond)){
 				return delayBetweenInterstitial * 2;
 			}
 
