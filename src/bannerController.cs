@@ -42,13 +42,13 @@ public class bannerController : MonoBehaviour
         Destroy(gameObject);
     }
 
-    public void ini(Texture2D sprite, string url)
+    public void ini(Texture2D texture, string url)
     {
         this.url = url;
-        this.texture = sprite;
+        this.texture = texture;
 
 
-        if (sprite != null && !string.IsNullOrEmpty(url))
+        if (texture != null && !string.IsNullOrEmpty(url))
         {
             RectTransform rectTransform = gameObject.transform.GetComponent<RectTransform>();
 
@@ -63,11 +63,11 @@ public class bannerController : MonoBehaviour
             var allowedSellBannerWidth = rectTransform.rect.width / realCanvasSellScale; 
             var allowedSellBannerHeight = rectTransform.rect.height * yScale;
 
-            var scaleTexture = Math.Min(allowedSellBannerWidth / sprite.width, allowedSellBannerHeight / sprite.height);
+            var scaleTexture = Math.Min(allowedSellBannerWidth / texture.width, allowedSellBannerHeight / texture.height);
 
 
-            pos = new Vector2((Screen.width /yScale * rectTransform.anchorMin.x + rectTransform.anchoredPosition.x + rectTransform.rect.width / 2) * yScale- sprite.width * scaleTexture / 2, ((scaler.referenceResolution.y * rectTransform.anchorMin.y + rectTransform.anchoredPosition.y) * yScale));
-            rect = new Rect(pos.x, Screen.height - pos.y, sprite.width * scaleTexture , sprite.height * scaleTexture);
+            pos = new Vector2((Screen.width /yScale * rectTransform.anchorMin.x + rectTransform.anchoredPosition.x + rectTransform.rect.width / 2) * yScale- texture.width * scaleTexture / 2, ((scaler.referenceResolution.y * rectTransform.anchorMin.y + rectTransform.anchoredPosition.y) * yScale));
+            rect = new Rect(pos.x, Screen.height - pos.y, texture.width * scaleTexture , texture.height * scaleTexture);
             
             show(true);
 

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public class interstitialBannerController : MonoBehaviour
 {
-    private Sprite texture;
+    private Sprite sprite;
     private string url;
     [SerializeField]
     private int waitShowCloseBtn;
@@ -39,7 +39,7 @@ public class interstitialBannerController : MonoBehaviour
 
 
         var _img = image.GetComponent<Image>();
-        _img.sprite = texture;
+        _img.sprite = sprite;
         _img.SetNativeSize();
         var banner = GameObject.FindGameObjectWithTag("banner");
 
@@ -50,9 +50,9 @@ public class interstitialBannerController : MonoBehaviour
         }
 
 
-        float scale = Screen.height / texture.rect.height;
+        float scale = Screen.height / sprite.rect.height;
 
-        _img.rectTransform.sizeDelta = new Vector2(texture.rect.width * scale, Screen.height);
+        _img.rectTransform.sizeDelta = new Vector2(sprite.rect.width * scale, Screen.height);
 
 
 
@@ -63,11 +63,11 @@ public class interstitialBannerController : MonoBehaviour
        isOpen = true;
     }
 
-    public void ini(Sprite texture, string url)
+    public void ini(Sprite sprite, string url)
     {
-        if (texture != null)
+        if (sprite != null)
         {
-            this.texture = texture;
+            this.sprite = sprite;
             this.url = url;
 
 
